@@ -13,7 +13,7 @@ public class Leaves : MonoBehaviour {
 		pointA = this.transform.position;
 		// SetRelative makes this an offset: the leaf moves -5..5 sideways and 20 down over 5 to 10
 		// seconds.
-		MoveObject(new Vector3(Random.Range(-5f, 5f), pointA.y - 20, 0), Random.Range(5f, 10f));
+		MoveObject(new Vector3(Random.Range(-5f, 5f), -20, 0), Random.Range(5f, 10f));
 	}
 	
 	// Update is called once per frame

@@ -12,7 +12,7 @@ public class RemoveText : MonoBehaviour {
 		
 		pointA = this.transform.position;
 		// Relative move of 1 to 5 units left and 400 up over 5 seconds.
-		MoveObject(new Vector3(UnityEngine.Random.Range(-1.0f, -5.0f), pointA.y + 400, 0), 5);
+		MoveObject(new Vector3(UnityEngine.Random.Range(-1.0f, -5.0f), 400, 0), 5);
 		// Text is set once at spawn, so later changes to perClickMoney don't update it.
 		uiText.text = "$"+(GlobalData.perClickMoney * GameManager.instance.x).ToString();
 	}

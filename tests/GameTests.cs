@@ -224,7 +224,7 @@ public class GameTests : IDisposable {
 	public void InterstitialsShowOnlyWhileAdsAreOn() {
 		Assert.Contains("onInterstitialShown", Play("showStoreWindow", "closeStoreWindow"));
 		Assert.Contains("onInterstitialShown", Play("showTimerWindow", "closeTimerWindow"));
-		GlobalData.showAds = false;
+		Printed(() => OpenIAB.payForTests(GameManager.instance.SKU_CashBlast));
 		Assert.DoesNotContain("onInterstitialShown", Play("showStoreWindow", "showTimerWindow"));
 	}
 

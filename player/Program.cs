@@ -73,7 +73,8 @@ public static class Program {
 	/// </summary>
 	public static string Screen() {
 		StringBuilder screen = new StringBuilder();
-		screen.AppendLine("--- scene " + (Find<GameManager>() == null ? "splash" : "game") + " at " + Time.time.ToString("F1", CultureInfo.InvariantCulture) + " s");
+		bool game = Find<GameManager>() != null;
+		screen.AppendLine("--- scene " + (game ? "game" : "splash") + " at " + Time.time.ToString("F1", CultureInfo.InvariantCulture) + " s");
 		int coins = 0, leaves = 0, texts = 0;
 		foreach (GameObject go in Host.objects) {
 			Text text = go.GetComponent<Text>();
@@ -88,7 +89,7 @@ public static class Program {
 				texts++;
 			}
 		}
-		if (Find<GameManager>() != null) {
+		if (game) {
 			screen.Append("open:");
 			foreach (GameObject panel in Scenes.panels) {
 				if (panel.activeSelf) {

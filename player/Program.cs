@@ -35,6 +35,13 @@ public static class Program {
 				Console.WriteLine("wait takes a number of seconds, as in: wait 10");
 			}
 			return;
+		case "pause":
+			if (words.Length == 2 && float.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out seconds)) {
+				Host.Pause(seconds);
+			} else {
+				Console.WriteLine("pause takes a number of seconds, as in: pause 5");
+			}
+			return;
 		case "show":
 			Console.Write(Screen());
 			return;

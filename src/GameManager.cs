@@ -308,6 +308,28 @@ public class GameManager : MonoBehaviour {
         
     }
 
+    /// <summary>
+    /// Game time stands still while the app is in the background, so on resume the countdown is
+    /// restarted from the saved deadline, or the bonus shows as full once that has passed.
+    /// </summary>
+    void OnApplicationPause(bool pauseStatus)
+    {
+        if (pauseStatus)
+        {
+            return;
+        }
+        string countDownT = (nextProductionTime - DateTime.Now).ToString().Substring(0, 8);
+        StopCoroutine("Countdown");
+        if (countDownT.Substring(0, 1).Equals("-"))
+        {
+            this.showCreditsPopup();
+        }
+        else
+        {
+            StartCoroutine("Countdown", countDownT);
+        }
+    }
+
     void showCreditsPopup()
     {
         timerFullButton.SetActive(true);

@@ -173,6 +173,12 @@ public class GameTests : IDisposable {
 		Assert.Equal(2UL, GlobalData.magicBallLevel);
 		Assert.Contains("txtMagicBallLevel: Level : 2", screen);
 		Assert.Contains("timerTxt: 0:17:5", screen);
+
+		// Game time stands still in the background, so on resume the countdown goes on from the
+		// saved deadline.
+		TimeSpan left = TimeSpan.Parse(GameManager.instance.timerTxt.text);
+		Play("pause 2");
+		Assert.InRange(left - TimeSpan.Parse(GameManager.instance.timerTxt.text), TimeSpan.FromSeconds(2), TimeSpan.FromSeconds(3));
 	}
 
 	[Fact]

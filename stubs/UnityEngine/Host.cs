@@ -2,6 +2,7 @@
 // 1/30 s of game time. Not part of Unity's API.
 using System;
 using System.Collections.Generic;
+using System.Threading;
 
 namespace UnityEngine {
 
@@ -72,6 +73,20 @@ namespace UnityEngine {
 		public static void Run(float seconds) {
 			for (int i = 0; i < Math.Round(seconds * fps) && !quit; i++) {
 				Frame();
+			}
+		}
+
+		/// <summary>
+		/// Sends the app to the background for that many seconds of real time: OnApplicationPause(true),
+		/// no frames, so game time stands still, then OnApplicationPause(false).
+		/// </summary>
+		public static void Pause(float seconds) {
+			foreach (MonoBehaviour b in Behaviours()) {
+				b.Send("OnApplicationPause", true);
+			}
+			Thread.Sleep(TimeSpan.FromSeconds(seconds));
+			foreach (MonoBehaviour b in Behaviours()) {
+				b.Send("OnApplicationPause", false);
 			}
 		}
 

@@ -148,13 +148,13 @@ namespace UnityEngine {
 		/// Calls the behaviour's own method of that name, if it has one, and logs what it throws,
 		/// as Unity does.
 		/// </summary>
-		internal void Send(string message) {
-			MethodInfo m = GetType().GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null);
+		internal void Send(string message, params object[] args) {
+			MethodInfo m = GetType().GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Array.ConvertAll(args, a => a.GetType()), null);
 			if (m == null) {
 				return;
 			}
 			try {
-				m.Invoke(this, null);
+				m.Invoke(this, args);
 			} catch (TargetInvocationException e) {
 				Debug.LogError(e.InnerException.ToString());
 			}

@@ -29,17 +29,13 @@ public static class Program {
 		float seconds;
 		switch (words[0]) {
 		case "wait":
-			if (words.Length == 2 && float.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out seconds)) {
+		case "pause":
+			if (words.Length != 2 || !float.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out seconds)) {
+				Console.WriteLine(words[0] + " takes a number of seconds, as in: " + words[0] + " 10");
+			} else if (words[0] == "wait") {
 				Host.Run(seconds);
 			} else {
-				Console.WriteLine("wait takes a number of seconds, as in: wait 10");
-			}
-			return;
-		case "pause":
-			if (words.Length == 2 && float.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out seconds)) {
 				Host.Pause(seconds);
-			} else {
-				Console.WriteLine("pause takes a number of seconds, as in: pause 5");
 			}
 			return;
 		case "show":

@@ -59,14 +59,13 @@ public class GlobalData  : MonoBehaviour
 	/// </summary>
 	static public AutoProduct getAutoProduct(int idx, ulong level)
 	{
-		AutoProduct temp = (AutoProduct)autoProduct[idx];
+		AutoProduct product = (AutoProduct)autoProduct[idx];
 		// The price grows 1.3x per level above 1, computed in float. For example, Fruit Discount
 		// at level 3 is 80 * 1.69 = 135.2, which becomes 135. Float keeps about 7 significant
 		// digits, so large prices come out rounded.
-		ulong tempPrice = Convert.ToUInt64((float)temp.price * Mathf.Pow(1.3f, (float)(level - 1)));
+		ulong price = Convert.ToUInt64(product.price * Mathf.Pow(1.3f, level - 1));
 		// Returns a new instance so the base price in the table stays unchanged.
-		AutoProduct temp2 = new AutoProduct (temp.name, tempPrice, temp.benefit);
-		return temp2;
+		return new AutoProduct (product.name, price, product.benefit);
 	}
 
 	static GlobalData()
@@ -154,13 +153,13 @@ public class GlobalData  : MonoBehaviour
 		if (level < 0) {
 			return null;
 		}
-		OfflineProduct temp;
+		OfflineProduct product;
 		if (level >= offlineProduct.Count) {
-			temp = (OfflineProduct)offlineProduct [level - 1];
+			product = (OfflineProduct)offlineProduct [level - 1];
 		} else {
-			temp = (OfflineProduct)offlineProduct [level];
+			product = (OfflineProduct)offlineProduct [level];
 		}
-		return temp;
+		return product;
 	}
 
 	/// <summary>
@@ -173,8 +172,7 @@ public class GlobalData  : MonoBehaviour
 		if (level >= offlineProduct.Count) {
 			return null;
 		}
-		OfflineProduct temp = (OfflineProduct)offlineProduct [level];
-		return temp;
+		return (OfflineProduct)offlineProduct [level];
 	}
 
 	/// <summary>
@@ -187,13 +185,13 @@ public class GlobalData  : MonoBehaviour
 		if (level < 0) {
 			return null;
 		}
-		ParValueProduct temp;
+		ParValueProduct product;
 		if (level >= parValueProduct.Count) {
-			temp = (ParValueProduct)parValueProduct [level - 1];
+			product = (ParValueProduct)parValueProduct [level - 1];
 		} else {
-			temp = (ParValueProduct)parValueProduct [level];
+			product = (ParValueProduct)parValueProduct [level];
 		}
-		return temp;
+		return product;
 	}
 
 	/// <summary>

@@ -513,118 +513,117 @@ public class GameManager : MonoBehaviour {
 
     private void setInHouseShop() {
 		// ------- MONEY CLICK ------- 
-		AutoProduct cat = GlobalData.getAutoProduct(0, GlobalData.moneyClickLevel);
-		ParValueProduct pro = GlobalData.getParValueProduct();
-		txtMoneyClickPrice.text = string.Empty + formatNumber(pro.price);
-		txtMoneyClickGain.text = string.Empty + formatNumber(pro.benefit) + "/Click";
+		ParValueProduct parValue = GlobalData.getParValueProduct();
+		txtMoneyClickPrice.text = string.Empty + formatNumber(parValue.price);
+		txtMoneyClickGain.text = string.Empty + formatNumber(parValue.benefit) + "/Click";
 		txtLevelMoneyClick.text = "Level : " + GlobalData.moneyClickLevel;
 
 		// ------- FRUIT DISCOUNT ------- 
-		cat = GlobalData.getAutoProduct(1, GlobalData.fruitDiscountLevel);
-		txtFruitDiscountPrice.text = string.Empty + formatNumber(cat.price);
-		txtFruitDiscountGain.text = "+" + formatNumber(cat.benefit) + "/Sec";
+		AutoProduct product = GlobalData.getAutoProduct(1, GlobalData.fruitDiscountLevel);
+		txtFruitDiscountPrice.text = string.Empty + formatNumber(product.price);
+		txtFruitDiscountGain.text = "+" + formatNumber(product.benefit) + "/Sec";
 		txtFruitDiscount.text = "Level : " + GlobalData.fruitDiscountLevel;
 
 		// ------- EGGSALE ------- 
-		cat = GlobalData.getAutoProduct(2, GlobalData.eggSalerLevel);
-		txtEggSalerPrice.text = string.Empty + formatNumber(cat.price);
-		txtEggSalerGain.text = "+" + formatNumber(cat.benefit) + "/Sec";
+		product = GlobalData.getAutoProduct(2, GlobalData.eggSalerLevel);
+		txtEggSalerPrice.text = string.Empty + formatNumber(product.price);
+		txtEggSalerGain.text = "+" + formatNumber(product.benefit) + "/Sec";
 		txtEggSaler.text = "Level : " + GlobalData.eggSalerLevel;
 
 		// ------- HYPERCHICKEN ------- 
-		cat = GlobalData.getAutoProduct(3, GlobalData.hyperChickenLevel);
-		txtHyperChickenPrice.text = string.Empty + formatNumber(cat.price);
-		txtHyperChickenGain.text = "+" + formatNumber(cat.benefit) + "/Sec";
+		product = GlobalData.getAutoProduct(3, GlobalData.hyperChickenLevel);
+		txtHyperChickenPrice.text = string.Empty + formatNumber(product.price);
+		txtHyperChickenGain.text = "+" + formatNumber(product.benefit) + "/Sec";
 		txtHyperChicken.text = "Level : " + GlobalData.hyperChickenLevel;
 
 		// ------- KONGFUNCHICKEN ------- 
-		cat = GlobalData.getAutoProduct(4, GlobalData.kongFuChickenLevel);
-		txtKongFuChickenPrice.text = string.Empty + formatNumber(cat.price);
-		txtKongFuChickenGain.text = "+" + formatNumber(cat.benefit) + "/Sec";
+		product = GlobalData.getAutoProduct(4, GlobalData.kongFuChickenLevel);
+		txtKongFuChickenPrice.text = string.Empty + formatNumber(product.price);
+		txtKongFuChickenGain.text = "+" + formatNumber(product.benefit) + "/Sec";
 		txtKongFuChicken.text = "Level : " + GlobalData.kongFuChickenLevel;
 
 		// ------- SUGAR INDUSTRY ------- 
-		cat = GlobalData.getAutoProduct(5, GlobalData.sugarIndustryLevel);
-		txtSugarIndustryPrice.text = string.Empty + formatNumber(cat.price);
-		txtSugarIndustryGain.text = "+" + formatNumber(cat.benefit) + "/Sec";
+		product = GlobalData.getAutoProduct(5, GlobalData.sugarIndustryLevel);
+		txtSugarIndustryPrice.text = string.Empty + formatNumber(product.price);
+		txtSugarIndustryGain.text = "+" + formatNumber(product.benefit) + "/Sec";
 		txtSugarIndustry.text = "Level : " + GlobalData.sugarIndustryLevel;
 
 		// ------- MILK SHAKE ------- 
-		cat = GlobalData.getAutoProduct(6, GlobalData.milkShakeLevel);
-		txtMilkShakePrice.text = string.Empty + formatNumber(cat.price);
-		txtMilkShakeGain.text = "+" + formatNumber(cat.benefit) + "/Sec";
+		product = GlobalData.getAutoProduct(6, GlobalData.milkShakeLevel);
+		txtMilkShakePrice.text = string.Empty + formatNumber(product.price);
+		txtMilkShakeGain.text = "+" + formatNumber(product.benefit) + "/Sec";
 		txtMilkShake.text = "Level : " + GlobalData.milkShakeLevel;
 
 		// ------- RAD BULL ------- 
-		cat = GlobalData.getAutoProduct(7, GlobalData.radBullLevel);
-		txtRadBullPrice.text = string.Empty + formatNumber(cat.price);
-		txtRadBullGain.text = "+" + formatNumber(cat.benefit) + "/Sec";
+		product = GlobalData.getAutoProduct(7, GlobalData.radBullLevel);
+		txtRadBullPrice.text = string.Empty + formatNumber(product.price);
+		txtRadBullGain.text = "+" + formatNumber(product.benefit) + "/Sec";
 		txtRadBull.text = "Level : " + GlobalData.radBullLevel;
 
 		// ------- PHARMACY ------- 
-		cat = GlobalData.getAutoProduct(8, GlobalData.pharmacyLevel);
-		txtPharmacyPrice.text = string.Empty + formatNumber(cat.price);
-		txtPharmacyGain.text = "+" + formatNumber(cat.benefit) + "/Sec";
+		product = GlobalData.getAutoProduct(8, GlobalData.pharmacyLevel);
+		txtPharmacyPrice.text = string.Empty + formatNumber(product.price);
+		txtPharmacyGain.text = "+" + formatNumber(product.benefit) + "/Sec";
 		txtPharmacy.text = "Level : " + GlobalData.pharmacyLevel;
 
 		// ------- ELECTRIC ------- 
-		cat = GlobalData.getAutoProduct(9, GlobalData.electricLevel);
-		txtElectricPrice.text = string.Empty + formatNumber(cat.price);
-		txtElectricGain.text = "+" + formatNumber(cat.benefit) + "/Sec";
+		product = GlobalData.getAutoProduct(9, GlobalData.electricLevel);
+		txtElectricPrice.text = string.Empty + formatNumber(product.price);
+		txtElectricGain.text = "+" + formatNumber(product.benefit) + "/Sec";
 		txtElectric.text = "Level : " + GlobalData.electricLevel;
 
 		// ------- PIRANHA ------- 
-		cat = GlobalData.getAutoProduct(10, GlobalData.piranhaLevel);
-		txtPiranhaPrice.text = string.Empty + formatNumber(cat.price);
-		txtPiranhaGain.text = "+" + formateNumber(cat.benefit) + "/Sec";
+		product = GlobalData.getAutoProduct(10, GlobalData.piranhaLevel);
+		txtPiranhaPrice.text = string.Empty + formatNumber(product.price);
+		txtPiranhaGain.text = "+" + formateNumber(product.benefit) + "/Sec";
 		txtPiranha.text = "Level : " + GlobalData.piranhaLevel;
 
         // ------- GLOBAL BUSINESS ------- 
-        cat = GlobalData.getAutoProduct(11, GlobalData.globalBusinessLevel);
-        txtGlobalBusinessPrice.text = string.Empty + formatNumber(cat.price);
-        txtGlobalBusinessGain.text = "+" + formatNumber(cat.benefit) + "/Sec";
+        product = GlobalData.getAutoProduct(11, GlobalData.globalBusinessLevel);
+        txtGlobalBusinessPrice.text = string.Empty + formatNumber(product.price);
+        txtGlobalBusinessGain.text = "+" + formatNumber(product.benefit) + "/Sec";
         txtGlobalBusiness.text = "Level : " + GlobalData.globalBusinessLevel;
 
         // ------- CIRCUS ------- 
-        cat = GlobalData.getAutoProduct(12, GlobalData.circusLevel);
-        txtCircusPrice.text = string.Empty + formatNumber(cat.price);
-        txtCircusGain.text = "+" + formatNumber(cat.benefit) + "/Sec";
+        product = GlobalData.getAutoProduct(12, GlobalData.circusLevel);
+        txtCircusPrice.text = string.Empty + formatNumber(product.price);
+        txtCircusGain.text = "+" + formatNumber(product.benefit) + "/Sec";
         txtCircus.text = "Level : " + GlobalData.circusLevel;
 
         // ------- APONE COMPANY ------- 
-        cat = GlobalData.getAutoProduct(13, GlobalData.aponeCompanyLevel);
-        txtAponeCompanyPrice.text = string.Empty + formatNumber(cat.price);
-        txtAponeCompanyGain.text = "+" + formatNumber(cat.benefit) + "/Sec";
+        product = GlobalData.getAutoProduct(13, GlobalData.aponeCompanyLevel);
+        txtAponeCompanyPrice.text = string.Empty + formatNumber(product.price);
+        txtAponeCompanyGain.text = "+" + formatNumber(product.benefit) + "/Sec";
         txtAponeCompany.text = "Level : " + GlobalData.aponeCompanyLevel;
 
         // ------- GAME STATION ------- 
-        cat = GlobalData.getAutoProduct(14, GlobalData.gameStationLevel);
-        txtGameStationPrice.text = string.Empty + formatNumber(cat.price);
-        txtGameStationGain.text = "+" + formatNumber(cat.benefit) + "/Sec";
+        product = GlobalData.getAutoProduct(14, GlobalData.gameStationLevel);
+        txtGameStationPrice.text = string.Empty + formatNumber(product.price);
+        txtGameStationGain.text = "+" + formatNumber(product.benefit) + "/Sec";
         txtGameStation.text = "Level : " + GlobalData.gameStationLevel;
 
         // ------- IMAGE TECH ------- 
-        cat = GlobalData.getAutoProduct(15, GlobalData.imageTechLevel);
-        txtImageTechPrice.text = string.Empty + formatNumber(cat.price);
-        txtImageTechGain.text = "+" + formatNumber(cat.benefit) + "/Sec";
+        product = GlobalData.getAutoProduct(15, GlobalData.imageTechLevel);
+        txtImageTechPrice.text = string.Empty + formatNumber(product.price);
+        txtImageTechGain.text = "+" + formatNumber(product.benefit) + "/Sec";
         txtImageTech.text = "Level : " + GlobalData.imageTechLevel;
 
         // ------- TV TYCOON ------- 
-        cat = GlobalData.getAutoProduct(16, GlobalData.tVTycoonLevel);
-        txtTVTycoonPrice.text = string.Empty + formatNumber(cat.price);
-        txtTVTycoonGain.text = "+" + formatNumber(cat.benefit) + "/Sec";
+        product = GlobalData.getAutoProduct(16, GlobalData.tVTycoonLevel);
+        txtTVTycoonPrice.text = string.Empty + formatNumber(product.price);
+        txtTVTycoonGain.text = "+" + formatNumber(product.benefit) + "/Sec";
         txtTVTycoon.text = "Level : " + GlobalData.tVTycoonLevel;
 
         // ------- FURNITURE ------- 
-        cat = GlobalData.getAutoProduct(17, GlobalData.furnitureLevel);
-        txtFurniturePrice.text = string.Empty + formatNumber(cat.price);
-        txtFurnitureGain.text = "+" + formatNumber(cat.benefit) + "/Sec";
+        product = GlobalData.getAutoProduct(17, GlobalData.furnitureLevel);
+        txtFurniturePrice.text = string.Empty + formatNumber(product.price);
+        txtFurnitureGain.text = "+" + formatNumber(product.benefit) + "/Sec";
         txtFurniture.text = "Level : " + GlobalData.furnitureLevel;
 
         // ------- TISLA FACTORY ------- 
-        cat = GlobalData.getAutoProduct(18, GlobalData.tislaFactoryLevel);
-        txtTislaFactoryPrice.text = string.Empty + formatNumber(cat.price);
-        txtTislaFactoryGain.text = "+" + formatNumber(cat.benefit) + "/Sec";
+        product = GlobalData.getAutoProduct(18, GlobalData.tislaFactoryLevel);
+        txtTislaFactoryPrice.text = string.Empty + formatNumber(product.price);
+        txtTislaFactoryGain.text = "+" + formatNumber(product.benefit) + "/Sec";
         txtTislaFactory.text = "Level : " + GlobalData.tislaFactoryLevel;
     }
 
@@ -634,32 +633,32 @@ public class GameManager : MonoBehaviour {
 	/// shows 333.
 	/// </summary>
 	public void setTimerPannel() {
-		OfflineProduct now = GlobalData.getCurrentOfflineProduct();
-		OfflineProduct cat = GlobalData.getNextOfflineProduct();
-		txtMagicBallPrice.text = string.Empty + formatNumber(cat.price);
-		txtMagicBallGain.text = "+" + formatNumber(Convert.ToUInt64(now.benefit / now.hour)) + "/hour";
-		txtMagicBallCapacity.text = string.Empty + formatNumber(now.benefit);
-		txtGain.text = string.Empty + formatNumber(now.benefit);
+		OfflineProduct current = GlobalData.getCurrentOfflineProduct();
+		OfflineProduct next = GlobalData.getNextOfflineProduct();
+		txtMagicBallPrice.text = string.Empty + formatNumber(next.price);
+		txtMagicBallGain.text = "+" + formatNumber(Convert.ToUInt64(current.benefit / current.hour)) + "/hour";
+		txtMagicBallCapacity.text = string.Empty + formatNumber(current.benefit);
+		txtGain.text = string.Empty + formatNumber(current.benefit);
 		txtMagicBallLevel.text = "Level : " + GlobalData.magicBallLevel;
 
         // pay per second
-        perSecondTimerMoney = Convert.ToDouble(now.benefit) / productionDelay;
+        perSecondTimerMoney = Convert.ToDouble(current.benefit) / productionDelay;
 
-        Debug.LogError("perSecondTimerMoney : " + now.benefit + " : " + productionDelay + " : " + perSecondTimerMoney);
+        Debug.LogError("perSecondTimerMoney : " + current.benefit + " : " + productionDelay + " : " + perSecondTimerMoney);
 	}
 
     // MONEY CLICK PANNEL
 
 	public void increaseMoneyClick() {
-		ParValueProduct cat = GlobalData.getParValueProduct();
+		ParValueProduct product = GlobalData.getParValueProduct();
 		// userMoney is unsigned, so the price is checked before subtracting. Without the check, an
 		// underflow would wrap the balance to a huge value.
-		if (GlobalData.userMoney >= cat.price) {
+		if (GlobalData.userMoney >= product.price) {
 			GetComponent<AudioSource>().Play();
 
-			GlobalData.userMoney -= cat.price;
+			GlobalData.userMoney -= product.price;
 			GlobalData.moneyClickLevel++;
-			GlobalData.perClickMoney = cat.benefit;
+			GlobalData.perClickMoney = product.benefit;
 			setInHouseShop();
 		} else {
             Debug.LogError("No enough cash!");
@@ -670,15 +669,15 @@ public class GameManager : MonoBehaviour {
 	public void increaseFruitDiscount() {
 		// The price and benefit come from the current level before the level is raised. The shop
 		// is then refreshed so the labels show the next level's cost.
-		AutoProduct cat = GlobalData.getAutoProduct(1, GlobalData.fruitDiscountLevel);
-		if (GlobalData.userMoney >= cat.price) {
+		AutoProduct product = GlobalData.getAutoProduct(1, GlobalData.fruitDiscountLevel);
+		if (GlobalData.userMoney >= product.price) {
             GetComponent<AudioSource>().Play();
 
-            GlobalData.userMoney -= cat.price;
+            GlobalData.userMoney -= product.price;
 			GlobalData.fruitDiscountLevel++;
 			// Business benefits add up, so perSecondMoney is the sum of the benefits of every
 			// level bought across all businesses.
-			GlobalData.perSecondMoney += cat.benefit;
+			GlobalData.perSecondMoney += product.benefit;
 			setInHouseShop();
 		} else {
             Debug.LogError("No enough cash!");
@@ -687,13 +686,13 @@ public class GameManager : MonoBehaviour {
 	}
 
 	public void increaseEggSaler() {
-		AutoProduct cat = GlobalData.getAutoProduct(2, GlobalData.eggSalerLevel);
-		if (GlobalData.userMoney >= cat.price) {
+		AutoProduct product = GlobalData.getAutoProduct(2, GlobalData.eggSalerLevel);
+		if (GlobalData.userMoney >= product.price) {
             GetComponent<AudioSource>().Play();
 
-            GlobalData.userMoney -= cat.price;
+            GlobalData.userMoney -= product.price;
 			GlobalData.eggSalerLevel++;
-			GlobalData.perSecondMoney += cat.benefit;
+			GlobalData.perSecondMoney += product.benefit;
 			setInHouseShop();
 		} else {
             Debug.LogError("No enough cash!");
@@ -702,13 +701,13 @@ public class GameManager : MonoBehaviour {
 	}
 
 	public void increaseHyperChicken() {
-		AutoProduct cat = GlobalData.getAutoProduct(3, GlobalData.hyperChickenLevel);
-		if (GlobalData.userMoney >= cat.price) {
+		AutoProduct product = GlobalData.getAutoProduct(3, GlobalData.hyperChickenLevel);
+		if (GlobalData.userMoney >= product.price) {
             GetComponent<AudioSource>().Play();
 
-            GlobalData.userMoney -= cat.price;
+            GlobalData.userMoney -= product.price;
 			GlobalData.hyperChickenLevel++;
-			GlobalData.perSecondMoney += cat.benefit;
+			GlobalData.perSecondMoney += product.benefit;
 			setInHouseShop();
 		} else {
             Debug.LogError("No enough cash!");
@@ -717,13 +716,13 @@ public class GameManager : MonoBehaviour {
 	}
 
 	public void increaseKongFuChicken() {
-		AutoProduct cat = GlobalData.getAutoProduct(4, GlobalData.kongFuChickenLevel);
-		if (GlobalData.userMoney >= cat.price) {
+		AutoProduct product = GlobalData.getAutoProduct(4, GlobalData.kongFuChickenLevel);
+		if (GlobalData.userMoney >= product.price) {
             GetComponent<AudioSource>().Play();
 
-            GlobalData.userMoney -= cat.price;
+            GlobalData.userMoney -= product.price;
 			GlobalData.kongFuChickenLevel++;
-			GlobalData.perSecondMoney += cat.benefit;
+			GlobalData.perSecondMoney += product.benefit;
 			setInHouseShop();
 		} else {
             Debug.LogError("No enough cash!");
@@ -732,13 +731,13 @@ public class GameManager : MonoBehaviour {
 	}
 
 	public void increaseSugarIndustry() {
-		AutoProduct cat = GlobalData.getAutoProduct(5, GlobalData.sugarIndustryLevel);
-		if (GlobalData.userMoney >= cat.price) {
+		AutoProduct product = GlobalData.getAutoProduct(5, GlobalData.sugarIndustryLevel);
+		if (GlobalData.userMoney >= product.price) {
             GetComponent<AudioSource>().Play();
 
-            GlobalData.userMoney -= cat.price;
+            GlobalData.userMoney -= product.price;
 			GlobalData.sugarIndustryLevel++;
-			GlobalData.perSecondMoney += cat.benefit;
+			GlobalData.perSecondMoney += product.benefit;
 			setInHouseShop();
 		} else {
             Debug.LogError("No enough cash!");
@@ -747,13 +746,13 @@ public class GameManager : MonoBehaviour {
 	}
 
 	public void increaseMilkShake() {
-		AutoProduct cat = GlobalData.getAutoProduct(6, GlobalData.milkShakeLevel);
-		if (GlobalData.userMoney >= cat.price) {
+		AutoProduct product = GlobalData.getAutoProduct(6, GlobalData.milkShakeLevel);
+		if (GlobalData.userMoney >= product.price) {
             GetComponent<AudioSource>().Play();
 
-            GlobalData.userMoney -= cat.price;
+            GlobalData.userMoney -= product.price;
 			GlobalData.milkShakeLevel++;
-			GlobalData.perSecondMoney += cat.benefit;
+			GlobalData.perSecondMoney += product.benefit;
 			setInHouseShop();
 		} else {
             Debug.LogError("No enough cash!");
@@ -762,13 +761,13 @@ public class GameManager : MonoBehaviour {
 	}
 
 	public void increaseRadBull() {
-		AutoProduct cat = GlobalData.getAutoProduct(7, GlobalData.radBullLevel);
-		if (GlobalData.userMoney >= cat.price) {
+		AutoProduct product = GlobalData.getAutoProduct(7, GlobalData.radBullLevel);
+		if (GlobalData.userMoney >= product.price) {
             GetComponent<AudioSource>().Play();
 
-            GlobalData.userMoney -= cat.price;
+            GlobalData.userMoney -= product.price;
 			GlobalData.radBullLevel++;
-			GlobalData.perSecondMoney += cat.benefit;
+			GlobalData.perSecondMoney += product.benefit;
 			setInHouseShop();
 		} else {
             Debug.LogError("No enough cash!");
@@ -777,13 +776,13 @@ public class GameManager : MonoBehaviour {
 	}
 
 	public void increasePharmacy() {
-		AutoProduct cat = GlobalData.getAutoProduct(8, GlobalData.pharmacyLevel);
-		if (GlobalData.userMoney >= cat.price) {
+		AutoProduct product = GlobalData.getAutoProduct(8, GlobalData.pharmacyLevel);
+		if (GlobalData.userMoney >= product.price) {
             GetComponent<AudioSource>().Play();
 
-            GlobalData.userMoney -= cat.price;
+            GlobalData.userMoney -= product.price;
 			GlobalData.pharmacyLevel++;
-			GlobalData.perSecondMoney += cat.benefit;
+			GlobalData.perSecondMoney += product.benefit;
 			setInHouseShop();
 		} else {
             Debug.LogError("No enough cash!");
@@ -792,13 +791,13 @@ public class GameManager : MonoBehaviour {
 	}
 
 	public void increaseElectric() {
-		AutoProduct cat = GlobalData.getAutoProduct(9, GlobalData.electricLevel);
-		if (GlobalData.userMoney >= cat.price) {
+		AutoProduct product = GlobalData.getAutoProduct(9, GlobalData.electricLevel);
+		if (GlobalData.userMoney >= product.price) {
             GetComponent<AudioSource>().Play();
 
-            GlobalData.userMoney -= cat.price;
+            GlobalData.userMoney -= product.price;
 			GlobalData.electricLevel++;
-			GlobalData.perSecondMoney += cat.benefit;
+			GlobalData.perSecondMoney += product.benefit;
 			setInHouseShop();
 		} else {
             Debug.LogError("No enough cash!");
@@ -807,13 +806,13 @@ public class GameManager : MonoBehaviour {
 	}
 
 	public void increasePiranha() {
-		AutoProduct cat = GlobalData.getAutoProduct(10, GlobalData.piranhaLevel);
-		if (GlobalData.userMoney >= cat.price) {
+		AutoProduct product = GlobalData.getAutoProduct(10, GlobalData.piranhaLevel);
+		if (GlobalData.userMoney >= product.price) {
             GetComponent<AudioSource>().Play();
 
-            GlobalData.userMoney -= cat.price;
+            GlobalData.userMoney -= product.price;
 			GlobalData.piranhaLevel++;
-			GlobalData.perSecondMoney += cat.benefit;
+			GlobalData.perSecondMoney += product.benefit;
 			setInHouseShop();
 		} else {
             Debug.LogError("No enough cash!");
@@ -822,13 +821,13 @@ public class GameManager : MonoBehaviour {
     }
 
     public void increaseGlobalBusiness() {
-        AutoProduct cat = GlobalData.getAutoProduct(11, GlobalData.globalBusinessLevel);
-        if (GlobalData.userMoney >= cat.price) {
+        AutoProduct product = GlobalData.getAutoProduct(11, GlobalData.globalBusinessLevel);
+        if (GlobalData.userMoney >= product.price) {
             GetComponent<AudioSource>().Play();
 
-            GlobalData.userMoney -= cat.price;
+            GlobalData.userMoney -= product.price;
             GlobalData.globalBusinessLevel++;
-            GlobalData.perSecondMoney += cat.benefit;
+            GlobalData.perSecondMoney += product.benefit;
             setInHouseShop();
         } else {
             Debug.LogError("No enough cash!");
@@ -837,13 +836,13 @@ public class GameManager : MonoBehaviour {
     }
 
     public void increaseCircus() {
-        AutoProduct cat = GlobalData.getAutoProduct(12, GlobalData.circusLevel);
-        if (GlobalData.userMoney >= cat.price) {
+        AutoProduct product = GlobalData.getAutoProduct(12, GlobalData.circusLevel);
+        if (GlobalData.userMoney >= product.price) {
             GetComponent<AudioSource>().Play();
 
-            GlobalData.userMoney -= cat.price;
+            GlobalData.userMoney -= product.price;
             GlobalData.circusLevel++;
-            GlobalData.perSecondMoney += cat.benefit;
+            GlobalData.perSecondMoney += product.benefit;
             setInHouseShop();
         } else {
             Debug.LogError("No enough cash!");
@@ -852,13 +851,13 @@ public class GameManager : MonoBehaviour {
     }
 
     public void increaseAponeCompany() {
-        AutoProduct cat = GlobalData.getAutoProduct(13, GlobalData.aponeCompanyLevel);
-        if (GlobalData.userMoney >= cat.price) {
+        AutoProduct product = GlobalData.getAutoProduct(13, GlobalData.aponeCompanyLevel);
+        if (GlobalData.userMoney >= product.price) {
             GetComponent<AudioSource>().Play();
 
-            GlobalData.userMoney -= cat.price;
+            GlobalData.userMoney -= product.price;
             GlobalData.aponeCompanyLevel++;
-            GlobalData.perSecondMoney += cat.benefit;
+            GlobalData.perSecondMoney += product.benefit;
             setInHouseShop();
         } else {
             Debug.LogError("No enough cash!");
@@ -867,13 +866,13 @@ public class GameManager : MonoBehaviour {
     }
 
     public void increaseGameStation() {
-        AutoProduct cat = GlobalData.getAutoProduct(14, GlobalData.gameStationLevel);
-        if (GlobalData.userMoney >= cat.price) {
+        AutoProduct product = GlobalData.getAutoProduct(14, GlobalData.gameStationLevel);
+        if (GlobalData.userMoney >= product.price) {
             GetComponent<AudioSource>().Play();
 
-            GlobalData.userMoney -= cat.price;
+            GlobalData.userMoney -= product.price;
             GlobalData.gameStationLevel++;
-            GlobalData.perSecondMoney += cat.benefit;
+            GlobalData.perSecondMoney += product.benefit;
             setInHouseShop();
         } else {
             Debug.LogError("No enough cash!");
@@ -882,13 +881,13 @@ public class GameManager : MonoBehaviour {
     }
 
     public void increaseImageTech() {
-        AutoProduct cat = GlobalData.getAutoProduct(15, GlobalData.imageTechLevel);
-        if (GlobalData.userMoney >= cat.price) {
+        AutoProduct product = GlobalData.getAutoProduct(15, GlobalData.imageTechLevel);
+        if (GlobalData.userMoney >= product.price) {
             GetComponent<AudioSource>().Play();
 
-            GlobalData.userMoney -= cat.price;
+            GlobalData.userMoney -= product.price;
             GlobalData.imageTechLevel++;
-            GlobalData.perSecondMoney += cat.benefit;
+            GlobalData.perSecondMoney += product.benefit;
             setInHouseShop();
         } else {
             Debug.LogError("No enough cash!");
@@ -897,13 +896,13 @@ public class GameManager : MonoBehaviour {
     }
 
     public void increaseTVTycoon() {
-        AutoProduct cat = GlobalData.getAutoProduct(16, GlobalData.tVTycoonLevel);
-        if (GlobalData.userMoney >= cat.price) {
+        AutoProduct product = GlobalData.getAutoProduct(16, GlobalData.tVTycoonLevel);
+        if (GlobalData.userMoney >= product.price) {
             GetComponent<AudioSource>().Play();
 
-            GlobalData.userMoney -= cat.price;
+            GlobalData.userMoney -= product.price;
             GlobalData.tVTycoonLevel++;
-            GlobalData.perSecondMoney += cat.benefit;
+            GlobalData.perSecondMoney += product.benefit;
             setInHouseShop();
         } else {
             Debug.LogError("No enough cash!");
@@ -912,13 +911,13 @@ public class GameManager : MonoBehaviour {
     }
 
     public void increaseFurniture() {
-        AutoProduct cat = GlobalData.getAutoProduct(17, GlobalData.furnitureLevel);
-        if (GlobalData.userMoney >= cat.price) {
+        AutoProduct product = GlobalData.getAutoProduct(17, GlobalData.furnitureLevel);
+        if (GlobalData.userMoney >= product.price) {
             GetComponent<AudioSource>().Play();
 
-            GlobalData.userMoney -= cat.price;
+            GlobalData.userMoney -= product.price;
             GlobalData.furnitureLevel++;
-            GlobalData.perSecondMoney += cat.benefit;
+            GlobalData.perSecondMoney += product.benefit;
             setInHouseShop();
         } else {
             Debug.LogError("No enough cash!");
@@ -927,13 +926,13 @@ public class GameManager : MonoBehaviour {
     }
 
     public void increaseTislaFactory() {
-        AutoProduct cat = GlobalData.getAutoProduct(18, GlobalData.tislaFactoryLevel);
-        if (GlobalData.userMoney >= cat.price) {
+        AutoProduct product = GlobalData.getAutoProduct(18, GlobalData.tislaFactoryLevel);
+        if (GlobalData.userMoney >= product.price) {
             GetComponent<AudioSource>().Play();
 
-            GlobalData.userMoney -= cat.price;
+            GlobalData.userMoney -= product.price;
             GlobalData.tislaFactoryLevel++;
-            GlobalData.perSecondMoney += cat.benefit;
+            GlobalData.perSecondMoney += product.benefit;
             setInHouseShop();
         } else {
             Debug.LogError("No enough cash!");
@@ -993,11 +992,11 @@ public class GameManager : MonoBehaviour {
 	/// before the upgrade is not carried into the new cycle.
 	/// </summary>
 	public void increaseBallMoney() {
-		OfflineProduct cat = GlobalData.getNextOfflineProduct();
-		if (GlobalData.userMoney >= cat.price) {
+		OfflineProduct product = GlobalData.getNextOfflineProduct();
+		if (GlobalData.userMoney >= product.price) {
             GetComponent<AudioSource>().Play();
 
-            GlobalData.userMoney -= cat.price;
+            GlobalData.userMoney -= product.price;
 			GlobalData.magicBallLevel++;
 			// resetTimer must run before setTimerPannel. It loads the new level's productionDelay,
 			// which setTimerPannel then divides by to get the per-second rate.

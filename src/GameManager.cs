@@ -196,7 +196,7 @@ public class GameManager : MonoBehaviour {
 
         camera.clearFlags = CameraClearFlags.Color;
 
-        long temp;
+        long binaryDeadline;
         // On first run no deadline is stored yet, so the deadline is set to one full production
         // delay from now and saved. Later launches reuse the saved deadline, which keeps the
         // countdown running while the app is closed.
@@ -204,17 +204,17 @@ public class GameManager : MonoBehaviour {
         {
             // The default value applies only when the key is missing. This branch stores a
             // deadline one full delay from now.
-            temp = Convert.ToInt64(PlayerPrefs.GetString("BonusTimer", DateTime.Now.AddSeconds(productionDelay).ToBinary().ToString()));
+            binaryDeadline = Convert.ToInt64(PlayerPrefs.GetString("BonusTimer", DateTime.Now.AddSeconds(productionDelay).ToBinary().ToString()));
             PlayerPrefs.SetString("BonusTimer", DateTime.Now.AddSeconds(productionDelay).ToBinary().ToString());
         }
         else
         {
-            temp = Convert.ToInt64(PlayerPrefs.GetString("BonusTimer", DateTime.Now.AddSeconds(productionDelay).ToBinary().ToString()));
+            binaryDeadline = Convert.ToInt64(PlayerPrefs.GetString("BonusTimer", DateTime.Now.AddSeconds(productionDelay).ToBinary().ToString()));
         }
 
         // The deadline is stored as DateTime.ToBinary text, so it must be read back with
         // FromBinary to keep its kind and ticks.
-        nextProductionTime = DateTime.FromBinary(temp);
+        nextProductionTime = DateTime.FromBinary(binaryDeadline);
 
         // TimeSpan.ToString gives "hh:mm:ss" for a future deadline and "-hh:mm:ss" once it has
         // passed, so the first 8 characters carry the sign and the clock. For example, 59 min 30 s
@@ -346,8 +346,7 @@ public class GameManager : MonoBehaviour {
 
         // The number of live tap coins tagged "DOLLER" sets the combo multiplier, so faster
         // tapping keeps more coins on screen and raises x.
-        GameObject[] gos = GameObject.FindGameObjectsWithTag("DOLLER");
-        int num_objects = gos.Length;
+        int coinCount = GameObject.FindGameObjectsWithTag("DOLLER").Length;
        
         // Passive income is paid in whole-second steps, measured against Time.time. Progress is
         // saved on the same tick, so at most about a second of income is lost on a crash.
@@ -357,7 +356,7 @@ public class GameManager : MonoBehaviour {
             lastUpdate = Time.time;
             GlobalData.saveUserPrefrence();
 
-            setXCount(num_objects);
+            setXCount(coinCount);
             GameObject newLeaves = Instantiate(Resources.Load("Prefeb/Leaves"), new Vector3(UnityEngine.Random.Range(-1f, 1f), 10, 0), Quaternion.identity) as GameObject;
             newLeaves.transform.SetParent(transform, false);
         }
@@ -392,8 +391,6 @@ public class GameManager : MonoBehaviour {
     void OnMouseDown()
     {
        if (!openWindow) {
-           float t = Mathf.PingPong(Time.time, duration) / duration;
-
            createNewCard();
            tapCount++;
        }
@@ -514,115 +511,115 @@ public class GameManager : MonoBehaviour {
     private void setInHouseShop() {
 		// ------- MONEY CLICK ------- 
 		ParValueProduct parValue = GlobalData.getParValueProduct();
-		txtMoneyClickPrice.text = string.Empty + formatNumber(parValue.price);
-		txtMoneyClickGain.text = string.Empty + formatNumber(parValue.benefit) + "/Click";
+		txtMoneyClickPrice.text = formatNumber(parValue.price);
+		txtMoneyClickGain.text = formatNumber(parValue.benefit) + "/Click";
 		txtLevelMoneyClick.text = "Level : " + GlobalData.moneyClickLevel;
 
 		// ------- FRUIT DISCOUNT ------- 
 		AutoProduct product = GlobalData.getAutoProduct(1, GlobalData.fruitDiscountLevel);
-		txtFruitDiscountPrice.text = string.Empty + formatNumber(product.price);
+		txtFruitDiscountPrice.text = formatNumber(product.price);
 		txtFruitDiscountGain.text = "+" + formatNumber(product.benefit) + "/Sec";
 		txtFruitDiscount.text = "Level : " + GlobalData.fruitDiscountLevel;
 
 		// ------- EGGSALE ------- 
 		product = GlobalData.getAutoProduct(2, GlobalData.eggSalerLevel);
-		txtEggSalerPrice.text = string.Empty + formatNumber(product.price);
+		txtEggSalerPrice.text = formatNumber(product.price);
 		txtEggSalerGain.text = "+" + formatNumber(product.benefit) + "/Sec";
 		txtEggSaler.text = "Level : " + GlobalData.eggSalerLevel;
 
 		// ------- HYPERCHICKEN ------- 
 		product = GlobalData.getAutoProduct(3, GlobalData.hyperChickenLevel);
-		txtHyperChickenPrice.text = string.Empty + formatNumber(product.price);
+		txtHyperChickenPrice.text = formatNumber(product.price);
 		txtHyperChickenGain.text = "+" + formatNumber(product.benefit) + "/Sec";
 		txtHyperChicken.text = "Level : " + GlobalData.hyperChickenLevel;
 
 		// ------- KONGFUNCHICKEN ------- 
 		product = GlobalData.getAutoProduct(4, GlobalData.kongFuChickenLevel);
-		txtKongFuChickenPrice.text = string.Empty + formatNumber(product.price);
+		txtKongFuChickenPrice.text = formatNumber(product.price);
 		txtKongFuChickenGain.text = "+" + formatNumber(product.benefit) + "/Sec";
 		txtKongFuChicken.text = "Level : " + GlobalData.kongFuChickenLevel;
 
 		// ------- SUGAR INDUSTRY ------- 
 		product = GlobalData.getAutoProduct(5, GlobalData.sugarIndustryLevel);
-		txtSugarIndustryPrice.text = string.Empty + formatNumber(product.price);
+		txtSugarIndustryPrice.text = formatNumber(product.price);
 		txtSugarIndustryGain.text = "+" + formatNumber(product.benefit) + "/Sec";
 		txtSugarIndustry.text = "Level : " + GlobalData.sugarIndustryLevel;
 
 		// ------- MILK SHAKE ------- 
 		product = GlobalData.getAutoProduct(6, GlobalData.milkShakeLevel);
-		txtMilkShakePrice.text = string.Empty + formatNumber(product.price);
+		txtMilkShakePrice.text = formatNumber(product.price);
 		txtMilkShakeGain.text = "+" + formatNumber(product.benefit) + "/Sec";
 		txtMilkShake.text = "Level : " + GlobalData.milkShakeLevel;
 
 		// ------- RAD BULL ------- 
 		product = GlobalData.getAutoProduct(7, GlobalData.radBullLevel);
-		txtRadBullPrice.text = string.Empty + formatNumber(product.price);
+		txtRadBullPrice.text = formatNumber(product.price);
 		txtRadBullGain.text = "+" + formatNumber(product.benefit) + "/Sec";
 		txtRadBull.text = "Level : " + GlobalData.radBullLevel;
 
 		// ------- PHARMACY ------- 
 		product = GlobalData.getAutoProduct(8, GlobalData.pharmacyLevel);
-		txtPharmacyPrice.text = string.Empty + formatNumber(product.price);
+		txtPharmacyPrice.text = formatNumber(product.price);
 		txtPharmacyGain.text = "+" + formatNumber(product.benefit) + "/Sec";
 		txtPharmacy.text = "Level : " + GlobalData.pharmacyLevel;
 
 		// ------- ELECTRIC ------- 
 		product = GlobalData.getAutoProduct(9, GlobalData.electricLevel);
-		txtElectricPrice.text = string.Empty + formatNumber(product.price);
+		txtElectricPrice.text = formatNumber(product.price);
 		txtElectricGain.text = "+" + formatNumber(product.benefit) + "/Sec";
 		txtElectric.text = "Level : " + GlobalData.electricLevel;
 
 		// ------- PIRANHA ------- 
 		product = GlobalData.getAutoProduct(10, GlobalData.piranhaLevel);
-		txtPiranhaPrice.text = string.Empty + formatNumber(product.price);
+		txtPiranhaPrice.text = formatNumber(product.price);
 		txtPiranhaGain.text = "+" + formateNumber(product.benefit) + "/Sec";
 		txtPiranha.text = "Level : " + GlobalData.piranhaLevel;
 
         // ------- GLOBAL BUSINESS ------- 
         product = GlobalData.getAutoProduct(11, GlobalData.globalBusinessLevel);
-        txtGlobalBusinessPrice.text = string.Empty + formatNumber(product.price);
+        txtGlobalBusinessPrice.text = formatNumber(product.price);
         txtGlobalBusinessGain.text = "+" + formatNumber(product.benefit) + "/Sec";
         txtGlobalBusiness.text = "Level : " + GlobalData.globalBusinessLevel;
 
         // ------- CIRCUS ------- 
         product = GlobalData.getAutoProduct(12, GlobalData.circusLevel);
-        txtCircusPrice.text = string.Empty + formatNumber(product.price);
+        txtCircusPrice.text = formatNumber(product.price);
         txtCircusGain.text = "+" + formatNumber(product.benefit) + "/Sec";
         txtCircus.text = "Level : " + GlobalData.circusLevel;
 
         // ------- APONE COMPANY ------- 
         product = GlobalData.getAutoProduct(13, GlobalData.aponeCompanyLevel);
-        txtAponeCompanyPrice.text = string.Empty + formatNumber(product.price);
+        txtAponeCompanyPrice.text = formatNumber(product.price);
         txtAponeCompanyGain.text = "+" + formatNumber(product.benefit) + "/Sec";
         txtAponeCompany.text = "Level : " + GlobalData.aponeCompanyLevel;
 
         // ------- GAME STATION ------- 
         product = GlobalData.getAutoProduct(14, GlobalData.gameStationLevel);
-        txtGameStationPrice.text = string.Empty + formatNumber(product.price);
+        txtGameStationPrice.text = formatNumber(product.price);
         txtGameStationGain.text = "+" + formatNumber(product.benefit) + "/Sec";
         txtGameStation.text = "Level : " + GlobalData.gameStationLevel;
 
         // ------- IMAGE TECH ------- 
         product = GlobalData.getAutoProduct(15, GlobalData.imageTechLevel);
-        txtImageTechPrice.text = string.Empty + formatNumber(product.price);
+        txtImageTechPrice.text = formatNumber(product.price);
         txtImageTechGain.text = "+" + formatNumber(product.benefit) + "/Sec";
         txtImageTech.text = "Level : " + GlobalData.imageTechLevel;
 
         // ------- TV TYCOON ------- 
         product = GlobalData.getAutoProduct(16, GlobalData.tVTycoonLevel);
-        txtTVTycoonPrice.text = string.Empty + formatNumber(product.price);
+        txtTVTycoonPrice.text = formatNumber(product.price);
         txtTVTycoonGain.text = "+" + formatNumber(product.benefit) + "/Sec";
         txtTVTycoon.text = "Level : " + GlobalData.tVTycoonLevel;
 
         // ------- FURNITURE ------- 
         product = GlobalData.getAutoProduct(17, GlobalData.furnitureLevel);
-        txtFurniturePrice.text = string.Empty + formatNumber(product.price);
+        txtFurniturePrice.text = formatNumber(product.price);
         txtFurnitureGain.text = "+" + formatNumber(product.benefit) + "/Sec";
         txtFurniture.text = "Level : " + GlobalData.furnitureLevel;
 
         // ------- TISLA FACTORY ------- 
         product = GlobalData.getAutoProduct(18, GlobalData.tislaFactoryLevel);
-        txtTislaFactoryPrice.text = string.Empty + formatNumber(product.price);
+        txtTislaFactoryPrice.text = formatNumber(product.price);
         txtTislaFactoryGain.text = "+" + formatNumber(product.benefit) + "/Sec";
         txtTislaFactory.text = "Level : " + GlobalData.tislaFactoryLevel;
     }
@@ -635,10 +632,10 @@ public class GameManager : MonoBehaviour {
 	public void setTimerPannel() {
 		OfflineProduct current = GlobalData.getCurrentOfflineProduct();
 		OfflineProduct next = GlobalData.getNextOfflineProduct();
-		txtMagicBallPrice.text = string.Empty + formatNumber(next.price);
+		txtMagicBallPrice.text = formatNumber(next.price);
 		txtMagicBallGain.text = "+" + formatNumber(Convert.ToUInt64(current.benefit / current.hour)) + "/hour";
-		txtMagicBallCapacity.text = string.Empty + formatNumber(current.benefit);
-		txtGain.text = string.Empty + formatNumber(current.benefit);
+		txtMagicBallCapacity.text = formatNumber(current.benefit);
+		txtGain.text = formatNumber(current.benefit);
 		txtMagicBallLevel.text = "Level : " + GlobalData.magicBallLevel;
 
         // pay per second

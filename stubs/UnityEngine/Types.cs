@@ -104,11 +104,6 @@ namespace UnityEngine {
 		public static float Pow(float f, float p) {
 			return (float)Math.Pow(f, p);
 		}
-
-		public static float PingPong(float t, float length) {
-			float r = t % (2 * length);
-			return length - Math.Abs(r - length);
-		}
 	}
 
 	public static class Random {

@@ -34,7 +34,7 @@ public class GameManager : MonoBehaviour {
 
 	[Header("Iap Settings")]
 	/// <summary>
-	/// Unity IAP
+	/// OpenIAB
 	/// </summary>
 	public string googlePublicKey;
 	public string SKU_DoubleCash;
@@ -361,7 +361,7 @@ public class GameManager : MonoBehaviour {
             newLeaves.transform.SetParent(transform, false);
         }
 
-        // Converting the accrued bonus to ulong drops the fraction for display.
+        // Converting the accrued bonus to ulong rounds it to whole units for display.
         txtPerSecond.text = formateNumber(Convert.ToUInt64(timerMoney));
 
         // back button pressed
@@ -626,8 +626,8 @@ public class GameManager : MonoBehaviour {
 
 	/// <summary>
 	/// Fills the magic ball panel. The price shown is the next level's, while the gain, capacity
-	/// and rate are the current level's. The per-hour figure truncates, for example 1000 over 3 h
-	/// shows 333.
+	/// and rate are the current level's. The per-hour figure is rounded to whole units, for example 1000
+	/// over 3 h shows 333.
 	/// </summary>
 	public void setTimerPannel() {
 		OfflineProduct current = GlobalData.getCurrentOfflineProduct();
@@ -976,7 +976,7 @@ public class GameManager : MonoBehaviour {
     #region IAP Button
 	public void collectBallMoney() {
         Debug.LogError("collectBallMoney");
-		// Accrued money is truncated to whole units. It is zeroed before the timer restarts so the
+		// Accrued money is rounded to whole units. It is zeroed before the timer restarts so the
 		// new cycle starts from nothing.
 		GlobalData.userMoney += Convert.ToUInt64(timerMoney);
 		timerMoney = 0;
@@ -1047,7 +1047,7 @@ public class GameManager : MonoBehaviour {
             // Millions
             result = (number / 1000000.0) + "M";
         } else if (number > 1000) {
-            // Thounds
+            // Thousands
             result = (number / 1000.0) + "K";
         } else {
             result = number.ToString();
